@@ -56,4 +56,5 @@ public class ZombieSlice : MonoBehaviour
 		// The slice is removed 5 seconds after it lands.
 		Destroy(gameObject, 5f);
 	}
+	void OnCollisionEnter() { Grounded(); }
 }

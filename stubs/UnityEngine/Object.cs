@@ -267,7 +267,7 @@ namespace UnityEngine
 		{
 			for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized)
+					if ((f.Attributes & FieldAttributes.NotSerialized) == 0)
 						f.SetValue(copy, Map(f.GetValue(source), map));
 		}
 

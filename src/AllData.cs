@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AllData
+{
+	public static bool proVersion = false;
+	public static bool storeOn = false;
+}
