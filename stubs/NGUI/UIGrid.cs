@@ -12,7 +12,7 @@ public class UIGrid : MonoBehaviour
 		{
 			Transform t = transform.GetChild(i);
 			if (t.gameObject.activeSelf)
-				t.localPosition = new Vector3(0, -cellHeight * row++, 0);
+				t.localPosition = new Vector3(0, 0f - cellHeight * row++, 0);
 		}
 	}
 }
