@@ -74,7 +74,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return selfActive; } }
 		public bool activeInHierarchy { get { return selfActive && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
@@ -123,7 +122,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { Send(methodName, value, true); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, true); }
-		public void BroadcastMessage(string methodName) { Broadcast(methodName, null, false); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Broadcast(methodName, null, false); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Broadcast(methodName, value, true); }
 
@@ -157,15 +155,10 @@ namespace UnityEngine
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
-		public T[] GetComponents<T>() where T : Component { return owner.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
 		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
 
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -268,7 +261,7 @@ namespace UnityEngine
 		{
 			for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.Attributes & FieldAttributes.NotSerialized) == 0)
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false))
 						f.SetValue(copy, Map(f.GetValue(source), map));
 		}
 
