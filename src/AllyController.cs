@@ -177,7 +177,7 @@ public class AllyController : MonoBehaviour
 	
 	void NecroAttack2 ()
 	{
-		SendDamage(null, 30, attackRange, -1f, 1, Task.Type.TotalKills);
+		SendDamage(null, 30, attackRange, -1f, 1, Task.Type.AllyKills);
 		AddSlashParticle(slash2, handT.position, 3);
 		AudioSource.PlayClipAtPoint(attack2Clip, myT.position);
 	}
