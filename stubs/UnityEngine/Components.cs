@@ -167,7 +167,7 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
-			foreach (Rigidbody body in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()))
+			foreach (Rigidbody body in Engine.Components<Rigidbody>())
 				body.Step(dt);
 			Collider[] all = Colliders();
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();

@@ -98,9 +98,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<T> Components<T>() where T : Behaviour
+		internal static IEnumerable<T> Components<T>() where T : Component
 		{
-			return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => c.enabled && !c.destroyed).ToArray();
+			return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => !(c is Behaviour b) || b.enabled).ToArray();
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours() { return Components<MonoBehaviour>(); }
