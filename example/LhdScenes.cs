@@ -20,6 +20,9 @@ public static class LhdScenes
 		main.victimPositioner = Make.Obj("VictimPositioner").transform;
 		main.victimPrefab = victim;
 		main.HideWithoutSliceable = new GameObject[] { main.target.gameObject, Make.Button("Slice", null, main.gameObject, "SliceNow") };
+		// Hidden until LHD1Main.Update has a victim to show them for.
+		foreach (GameObject hideable in main.HideWithoutSliceable)
+			hideable.SetActive(false);
 	}
 
 	public static void LHD2()
