@@ -197,11 +197,11 @@ public static class GameScene
 		gl.itemCoinPrefab.gameObject.AddComponent<CoinController>().dropClip = clip;
 		gl.itemLifePrefab = Item("Life");
 		gl.itemLifePrefab.gameObject.AddComponent<LifeController>();
-		gl.itemDaggerPrefab = Item("Dagger");
-		gl.itemAxePrefab = Item("Axe");
-		gl.itemBladePrefab = Item("Blade");
-		gl.itemBowPrefab = Item("Bow");
-		gl.itemStaffPrefab = Item("Staff");
+		gl.itemDaggerPrefab = Weapon("Dagger", GameLogic.WeaponType.dagger);
+		gl.itemAxePrefab = Weapon("Axe", GameLogic.WeaponType.axe);
+		gl.itemBladePrefab = Weapon("Blade", GameLogic.WeaponType.blade);
+		gl.itemBowPrefab = Weapon("Bow", GameLogic.WeaponType.bow);
+		gl.itemStaffPrefab = Weapon("Staff", GameLogic.WeaponType.staff);
 
 		game.SetActive(true);
 		ui.SetActive(true);
@@ -287,6 +287,13 @@ public static class GameScene
 		GameObject go = Make.Prefab(name);
 		Trigger(go, new Vector3(1.5f, 1, 1.5f));
 		return go.transform;
+	}
+
+	static Transform Weapon(string name, GameLogic.WeaponType type)
+	{
+		Transform t = Item(name);
+		t.gameObject.AddComponent<WeaponController>().type = type;
+		return t;
 	}
 
 	/// <summary>Spine with head and arms below it, as zombies and their ragdoll share them.</summary>

@@ -259,4 +259,9 @@ public class PlayerController : MonoBehaviour
 	{
 		StartCoroutine(gameLogic.AddLifeRoutine(20));
 	}
+	
+	public void PickUpWeapon(GameLogic.WeaponType type)
+	{
+		gameLogic.defaultWeapon = type;
+	}
 }

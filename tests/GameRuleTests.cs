@@ -399,6 +399,19 @@ public class GameRuleTests
 	}
 
 	[Fact]
+	public void WeaponItemWalkedOntoGoesAndItsWeaponKillsAPlainZombieInOneHit()
+	{
+		gl = Play.Game("weapon3level=6");
+		Play.Run("seed 3; click Play");
+		PoolManager.Pools["Items"].Spawn(gl.itemAxePrefab, new Vector3(2, 0, 0), Quaternion.identity);
+		Play.Run("axis Horizontal 1; wait 0.5; axis Horizontal 0; wait 0.1");
+		Assert.Null(Play.Obj("Axe(Clone)"));
+		Object.Instantiate(gl.zombiePrefabs[0], gl.pc.GetPosition() + new Vector3(0, 0, 1), Quaternion.identity);
+		Play.Run("wait 0.04; press Fire1");
+		Assert.Equal(1, Record(Task.Type.TotalKills));
+	}
+
+	[Fact]
 	public void WeaponItemsComeAtEightSecondsThenEveryThirty()
 	{
 		Play.Game("weapon1level=1", "weapon2level=1", "weapon3level=1", "weapon4level=1", "weapon5level=1");
