@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public static class GameScene
 {
+	// UICamera layers: the HUD while playing, the shop and the pause UI while time stands.
+	const int GameUI = 9, PauseUI = 15;
 	static AudioClip clip;
 	static Transform blood, mud, slash, ragdoll;
 	static GameObject slice;
@@ -65,10 +67,10 @@ public static class GameScene
 		string[] controlNames = { "leftJoy", "rightJoy", "a1btn", "a2btn", "a3btn" };
 		for (int i = 0; i < 5; i++)
 			controls[i] = Make.Obj(controlNames[i], u).transform;
-		gl.pauseButton = Make.Button("Pause", u, logic, "GameToPause");
-		gl.returnButton = Make.Button("Return", u, logic, "PauseToGame");
-		Make.Button("Menu", u, logic, "PauseToMenu");
-		Make.Button("Restart", u, logic, "PauseToRestart");
+		gl.pauseButton = Button("Pause", u, logic, "GameToPause", GameUI);
+		gl.returnButton = Button("Return", u, logic, "PauseToGame", PauseUI);
+		Button("Menu", u, logic, "PauseToMenu", PauseUI);
+		Button("Restart", u, logic, "PauseToRestart", PauseUI);
 
 		// Objectives: the panel listed before the match and shown again at game over, its rows and
 		// the notifications.
@@ -116,7 +118,7 @@ public static class GameScene
 		bc.mSlots = new BoostSlot[3];
 		for (int i = 0; i < 3; i++)
 		{
-			BoostSlot slot = Make.Button("Slot" + (i + 1), s, null, "Click").AddComponent<BoostSlot>();
+			BoostSlot slot = Button("Slot" + (i + 1), s, null, "Click", PauseUI).AddComponent<BoostSlot>();
 			slot.index = i;
 			slot.bc = bc;
 			slot.icon = Make.Add<UITexture>("icon", slot.transform);
@@ -126,7 +128,7 @@ public static class GameScene
 		bc.mBoosts = new BoostItem[5];
 		for (int i = 0; i < 5; i++)
 		{
-			BoostItem item = Make.Button("Boost" + (i + 1), s, null, "Click").AddComponent<BoostItem>();
+			BoostItem item = Button("Boost" + (i + 1), s, null, "Click", PauseUI).AddComponent<BoostItem>();
 			item.index = i;
 			item.bc = bc;
 			item.icon = new Texture2D(1, 1);
@@ -134,15 +136,15 @@ public static class GameScene
 			item.priceLabel = Label("priceLabel", item.transform);
 			bc.mBoosts[i] = item;
 		}
-		Make.Button("Play", s, bc.gameObject, "BoostToGame");
-		Make.Button("AddCoin", s, bc.gameObject, "AddCoin");
+		Button("Play", s, bc.gameObject, "BoostToGame", PauseUI);
+		Button("AddCoin", s, bc.gameObject, "AddCoin", PauseUI);
 
 		// Replay panel, shown by GameRecorder after game over.
 		GameRecorder rec = Make.Add<GameRecorder>("GameRecorder", g);
 		rec.gameLogic = gl;
 		rec.replayObj = Hidden("ReplayPanel", u);
 		rec.replayTexture = Make.Add<UITexture>("replayTexture", rec.replayObj.transform);
-		Make.Button("Replay", rec.replayObj.transform, rec.gameObject, "ShowReplay");
+		Button("Replay", rec.replayObj.transform, rec.gameObject, "ShowReplay", PauseUI);
 
 		// Effects
 		blood = Effect("Blood").transform;
@@ -205,6 +207,14 @@ public static class GameScene
 
 		game.SetActive(true);
 		ui.SetActive(true);
+	}
+
+	/// <summary>A button on the layer that UICamera's mask names when it takes taps.</summary>
+	static GameObject Button(string name, Transform parent, GameObject target, string functionName, int layer)
+	{
+		GameObject go = Make.Button(name, parent, target, functionName);
+		go.layer = layer;
+		return go;
 	}
 
 	static GameObject Hidden(string name, Transform parent)

@@ -86,7 +86,7 @@ public static class Host
 			break;
 		case "click":
 			foreach (GameObject go in Named(w[1]))
-				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				UICamera.Tap(go);
 			break;
 		case "send":
 			foreach (GameObject go in Named(w[1]))

@@ -22,7 +22,7 @@ public class GameJobTests
 		Play.Run("click Play; wait 0.1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("", Host.Look("Shop"));
-		Play.Run("click Restart; wait 0.1");
+		Play.Run("click Pause; click Restart; wait 0.1");
 		Assert.Equal("4,000", Play.Label("balanceLabel"));
 		Assert.Contains("icon", Host.Look("Slot1"));
 	}
@@ -136,7 +136,9 @@ public class GameJobTests
 	public void Job10_PauseResumeRestartAndMenu()
 	{
 		Play.Game();
-		Play.Run("click Play; wait 1; press Pause");
+		Play.Run("click Pause; click Play; wait 1");
+		Assert.NotEqual("", Host.Look("a1btn"));
+		Play.Run("press Pause");
 		Assert.Equal("", Host.Look("a1btn"));
 		Assert.DoesNotContain("Spawn for level", Play.Run("wait 5"));
 		Play.Run("press Pause");
@@ -148,6 +150,8 @@ public class GameJobTests
 		Play.Run("click Return");
 		Assert.NotEqual("", Host.Look("leftJoy"));
 		Play.Run("click Restart; wait 0.1");
+		Assert.Equal("", Host.Look("Shop"));
+		Play.Run("click Pause; click Restart; wait 0.1");
 		Assert.NotEqual("", Host.Look("Shop"));
 		Assert.Contains("not part of this program", Play.Run("click Menu; wait 0.1"));
 		Assert.False(Host.Run("wait 0.1"));

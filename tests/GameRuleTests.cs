@@ -42,7 +42,7 @@ public class GameRuleTests
 			Play.Run("click Play; wait 0.1");
 			Assert.Equal(left, PlayerPrefs.GetInt("boost1"));
 			Assert.Equal(6f, Play.Obj("Hero0(Clone)").GetComponent<PlayerController>().speed);
-			Play.Run("click Restart; wait 0.1; click Slot1");
+			Play.Run("click Pause; click Restart; wait 0.1; click Slot1");
 		}
 		Assert.Equal("Slot1 (0, 0, 0)\n", Host.Look("Slot1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("slot1"));
