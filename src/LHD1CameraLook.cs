@@ -31,8 +31,11 @@ public class LHD1CameraLook : MonoBehaviour
 		}
 		else
 		{
-			// Seed from the current rotation so the first frame does not snap the camera.
+			// Seed from the current rotation so the first frame does not snap the camera; pitch is
+			// kept in -180..180 so an upward pitch is not read as near 360 by the clamp.
 			storedEulers = transform.localRotation.eulerAngles;
+			if (storedEulers.x > 180f)
+				storedEulers.x -= 360f;
 		}
 	}
 

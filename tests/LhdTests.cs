@@ -43,6 +43,11 @@ public class LhdTests
 		Host.Run("mouse 512 384 down");
 		Host.Run("mouse 768 384");
 		Assert.Equal("Camera (-7.07, 1.5, -7.07)\n", Host.Look("Camera"));
+		Host.Build("LHD1");
+		Obj("Camera").transform.rotation = Quaternion.Euler(-10, 0, 0);
+		Host.Run("mouse 512 384 down");
+		Host.Run("mouse 768 384");
+		Assert.Equal("Camera (-6.96, -0.24, -6.96)\n", Host.Look("Camera"));
 	}
 
 	[Fact]
