@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Trigger on the hand: grabbing is allowed while any collider is inside it. Other colliders are
@@ -7,14 +8,19 @@ using UnityEngine;
 public class ZombieHand : MonoBehaviour
 {
 	public ZombieController zombie;
+	private List<Collider> inside = new List<Collider>();
 	
 	void OnTriggerEnter(Collider other)
 	{
+		inside.Add(other);
 		zombie.EnableGrab();
 	}
 	
 	void OnTriggerExit(Collider other)
 	{
-		zombie.DisableGrab();
+		// Colliders destroyed while inside never send an exit, so they are dropped here too.
+		inside.RemoveAll(c => c == other || !c);
+		if(inside.Count == 0)
+			zombie.DisableGrab();
 	}
 }

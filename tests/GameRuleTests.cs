@@ -347,7 +347,13 @@ public class GameRuleTests
 		Play.Run("send Zombie(Clone) StartGrab");
 		Assert.True(z.GetComponent<Animator>().GetBool("CancelGrab"));
 		Assert.True(gl.pc.CanGrab());
-		Play.Run("wait 1; send Zombie(Clone) StartGrab; send Zombie(Clone) OnGrab");
+		Play.Run("wait 1");
+		GameObject passer = new GameObject("Passer");
+		passer.AddComponent<BoxCollider>();
+		passer.transform.position = z.handTransform.position;
+		Play.Run("wait 0.04");
+		passer.transform.position = new Vector3(0, 0, 20);
+		Play.Run("wait 0.04; send Zombie(Clone) StartGrab; send Zombie(Clone) OnGrab");
 		Assert.False(gl.pc.CanGrab());
 		Assert.Equal(z.handTransform.position, gl.pc.GetPosition());
 		Vector3 held = gl.pc.GetPosition();
