@@ -26,11 +26,11 @@ public static class GameScene
 		GameLogic gl = Make.Add<GameLogic>("GameLogic", g);
 		GameObject logic = gl.gameObject;
 
-		// Markers: downT at z+, topT at z-, leftT at x+, rightT at x-.
+		// Markers: topT at z+, downT at z-, leftT at x+, rightT at x-.
 		gl.centerT = Make.Obj("centerT", g).transform;
 		gl.spawnT = Make.Obj("spawnT", g).transform;
-		gl.downT = Make.Obj("downT", g, new Vector3(0, 0, 10)).transform;
-		gl.topT = Make.Obj("topT", g, new Vector3(0, 0, -10)).transform;
+		gl.topT = Make.Obj("topT", g, new Vector3(0, 0, 10)).transform;
+		gl.downT = Make.Obj("downT", g, new Vector3(0, 0, -10)).transform;
 		gl.leftT = Make.Obj("leftT", g, new Vector3(10, 0, 0)).transform;
 		gl.rightT = Make.Obj("rightT", g, new Vector3(-10, 0, 0)).transform;
 		gl.weaponT = new Transform[] { Make.Obj("weaponT1", g, new Vector3(4, 0, -4)).transform, Make.Obj("weaponT2", g, new Vector3(-4, 0, 4)).transform };

@@ -205,11 +205,11 @@ public class GameLogic : MonoBehaviour
 		centerPos = centerT.position;
 		
 		// The left/right markers are mirrored on x (left is x+), so leftT gives xMax and rightT
-		// gives xMin; likewise downT gives zMax.
+		// gives xMin; topT gives zMax.
 		xMax = leftT.position.x;
 		xMin = rightT.position.x;
-		zMax = downT.position.z;
-		zMin = topT.position.z;
+		zMax = topT.position.z;
+		zMin = downT.position.z;
 		
 		spawnPoints1 = new Transform[10];
 		spawnPoints2 = new Transform[10];
@@ -591,6 +591,7 @@ public class GameLogic : MonoBehaviour
 		
 		print("Level up to :" + currentLevel);
 		
+		if(testMode){return;}
 		if(records[(int)Task.Type.BestScore] > PlayerPrefs.GetInt("Highscore")){
 			PlayerPrefs.SetInt("Highscore",records[(int)Task.Type.BestScore]);
 		}
@@ -905,6 +906,7 @@ public class GameLogic : MonoBehaviour
 		objectiveToGameOver.active = true;
 		objectiveToPause.active = false;
 		
+		if(testMode){return;}
 		scoreLabel.text = string.Format("{0:n0}",records[(int)Task.Type.BestScore]);
 		killsLabel.text = string.Format("{0:n0}",records[(int)Task.Type.TotalKills]);
 		bossLabel.text = string.Format("{0:n0}",records[(int)Task.Type.BossKills]);

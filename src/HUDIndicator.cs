@@ -38,7 +38,7 @@ public class HUDIndicator : MonoBehaviour {
 	{
 		Vector3 pos = mainCam.WorldToViewportPoint(target.position);
 		float x,y;
-		// Negative z means the target is behind the camera.
+		// Negative z means the target is behind the camera, where the projection comes out mirrored.
 		if(pos.z>=0)
 		{
 			x = Mathf.Clamp(pos.x,0f,1f);
@@ -46,8 +46,8 @@ public class HUDIndicator : MonoBehaviour {
 		}
 		else
 		{
-			x = Mathf.Clamp(pos.y,0f,1f);
-			y = Mathf.Clamp(pos.z,0f,1f);
+			x = Mathf.Clamp(1f-pos.x,0f,1f);
+			y = Mathf.Clamp(1f-pos.y,0f,1f);
 		}
 		// Maps 0..1 to 16..w-16, e.g. x 0.5 gives w/2.
 		myT.localPosition = new Vector3( (w-32)*x+16,(h-32)*y+16,0);

@@ -96,11 +96,12 @@ public class GameJobTests
 	[Fact]
 	public void Job07_AlliesFollowTheHeroAndFight()
 	{
-		Play.Game("currency.gold=2000", "Player1=1", "Player2=1");
+		GameLogic gl = Play.Game("currency.gold=2000", "Player1=1", "Player2=1");
 		Play.Run("seed 3; click Boost4; click Boost5; click Play");
 		Assert.StartsWith("Golem(Clone) (1.5, 0, 0)", Host.Look("Golem(Clone)"));
 		Assert.StartsWith("Necro(Clone) (-1.5, 0, 0)", Host.Look("Necro(Clone)"));
 		Play.Run("axis Horizontal -1; wait 3; axis Horizontal 0; wait 5");
+		Assert.Equal(new Vector3(-10, 0.1f, 0), gl.pc.GetPosition());
 		Assert.True(Play.Obj("Golem(Clone)").transform.position.x < -6);
 		Assert.True(Play.Obj("Necro(Clone)").transform.position.x < -6);
 		Play.Run("send Golem(Clone) GolemSkill; wait 0.1");
@@ -193,6 +194,9 @@ public class GameJobTests
 		Play.Run("wait 0.04");
 		Assert.Equal(1008, mark.localPosition.x, 2);
 		Assert.InRange(mark.localPosition.y, 16, 752);
+		boss.position = new Vector3(0, 0, -30);
+		Play.Run("wait 0.04");
+		Assert.Equal(new Vector3(512, 16, 0), mark.localPosition);
 	}
 
 	[Fact]
