@@ -20,11 +20,7 @@ public class GameRecorder : MonoBehaviour {
         }
     }
     
-    /// <summary>
-    /// Unity never calls this automatically under this name, so the handlers stay subscribed unless
-    /// it is invoked.
-    /// </summary>
-    void Destroy () {
+    void OnDestroy () {
         if (Everyplay.SharedInstance != null) {
             Everyplay.SharedInstance.RecordingStarted -= RecordingStarted;
             Everyplay.SharedInstance.RecordingStopped -= RecordingStopped;

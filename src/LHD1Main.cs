@@ -85,6 +85,7 @@ public class LHD1Main : MonoBehaviour
 						Destroy(clear);
 					}
 				}
+				toClear.Clear();
 			}
 		}
 		else if (!canSlice)

@@ -144,6 +144,8 @@ namespace UnityEngine
 				MonoBehaviour mb = o as MonoBehaviour;
 				if (mb != null && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy)
 					Call(mb, "OnDisable", null, false);
+				if (mb != null && mb.awoken)
+					Call(mb, "OnDestroy", null, false);
 				o.destroyed = true;
 				((Component)o).gameObject.components.Remove((Component)o);
 				return;
@@ -152,6 +154,8 @@ namespace UnityEngine
 				Activation(g, false);
 			foreach (GameObject part in g.Tree().ToArray())
 			{
+				foreach (MonoBehaviour mb in part.components.OfType<MonoBehaviour>().Where(c => c.awoken).ToArray())
+					Call(mb, "OnDestroy", null, false);
 				part.destroyed = true;
 				foreach (Component c in part.components)
 					c.destroyed = true;
