@@ -199,7 +199,7 @@ public class GameLogic : MonoBehaviour
 			// keeps priority over the saved selection.
 			heroObject = Instantiate(playerPrefabs[PlayerPrefs.GetInt("SelectedPlayer")],spawnT.position, spawnT.rotation) as GameObject;				
 		}
-		pc = (PlayerController)heroObject.GetComponent<PlayerController>();	
+		pc = heroObject.GetComponent<PlayerController>();	
 		pc.gameLogic = this;
 		
 		centerPos = centerT.position;

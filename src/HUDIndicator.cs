@@ -21,7 +21,7 @@ public class HUDIndicator : MonoBehaviour {
 		
 		// Narrower screens use a taller reference height; width follows the aspect ratio, e.g. 768
 		// at 4:3 gives 1024.
-		if( (float)Screen.width/(float)Screen.height < 1.5f )
+		if( (float)Screen.width/Screen.height < 1.5f )
 		{
 			h = 768;
 			

@@ -22,8 +22,7 @@ public class LHD2CameraLook : MonoBehaviour
 		// Find a target to lock on to
 		if (target == null)
 		{
-			Object item = FindObjectOfType(typeof(Hackable));
-			Hackable host = item as Hackable;
+			Hackable host = FindObjectOfType(typeof(Hackable)) as Hackable;
 			if (host != null)
 			{
 				target = host.transform;

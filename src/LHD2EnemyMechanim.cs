@@ -25,8 +25,7 @@ public class LHD2EnemyMechanim : MonoBehaviour
 
 	void Update()
 	{
-		float best_movement = 0.0f;
-		best_movement = (isRunning)? runSpeed: walkSpeed;
+		float best_movement = (isRunning)? runSpeed: walkSpeed;
 
 		// Mecanim cycles value is between 0 and 1
 		animator.SetFloat("speed", best_movement / runSpeed);

@@ -25,9 +25,8 @@ public class LHD2LaserController : MonoBehaviour
 			// Only a hit spawns a burst.
 			if (gunshot.target != null)
 			{
-				Object _burst = Instantiate(burstPrefab, gunshot.position,
-											Quaternion.identity);
-				ParticleSystem burst = (ParticleSystem)_burst;
+				ParticleSystem burst = (ParticleSystem)Instantiate(burstPrefab,
+									gunshot.position, Quaternion.identity);
 				// The burst object is removed after one particle cycle.
 				Destroy(burst.gameObject, burst.duration);
 			}

@@ -14,10 +14,9 @@ public class LHD2Resetter : MonoBehaviour
 	{
 		if (target == null)
 		{
-			Object hacked_object = FindObjectOfType(typeof(Hackable));
-			Hackable go = (Hackable) hacked_object;
-			if (go != null)
-				target = go.transform;
+			Hackable hackable = (Hackable)FindObjectOfType(typeof(Hackable));
+			if (hackable != null)
+				target = hackable.transform;
 		}
 
 		// Counts down only while no Hackable exists. The countdown is never refilled.

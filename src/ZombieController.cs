@@ -546,7 +546,7 @@ public class ZombieController : MonoBehaviour
 		AudioSource.PlayClipAtPoint(deathAudio, myT.position);
 		ThinksquirrelSoftware.Utilities.CameraShake.Shake();
 		PoolManager.Pools["Effects"].Despawn(PoolManager.Pools["Effects"].Spawn(
-			dieMudObj, myT.position + new Vector3(0f, 0f, 0f), Quaternion.identity), 8f);
+			dieMudObj, myT.position, Quaternion.identity), 8f);
 		// Destroy takes effect at the end of the frame, so myT and pc are still usable in the
 		// calls below.
 		Destroy(gameObject);
