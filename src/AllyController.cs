@@ -90,10 +90,10 @@ public class AllyController : MonoBehaviour
 		}
 		else
 		{
-			float min = avatar.GetFloat("Speed");
-			float max = agent.velocity.magnitude;
-			min = Mathf.SmoothDamp(min, max, ref moveRef, moveSmooth);
-			avatar.SetFloat("Speed", min);
+			float currSpeed = avatar.GetFloat("Speed");
+			float targetSpeed = agent.velocity.magnitude;
+			currSpeed = Mathf.SmoothDamp(currSpeed, targetSpeed, ref moveRef, moveSmooth);
+			avatar.SetFloat("Speed", currSpeed);
 		}
 	}
 	

@@ -667,14 +667,14 @@ public class GameLogic : MonoBehaviour
     private void SpawnOneEnemy() {
         Vector3 playerPos = pc.GetPosition();
 
-			Transform t2 = GetSpawnPoint(playerPos)[UnityEngine.Random.Range(0, 10)];
-			Instantiate(GetZombiePrefab(), t2.position, t2.rotation);
+			Transform spawnPoint = GetSpawnPoint(playerPos)[UnityEngine.Random.Range(0, 10)];
+			Instantiate(GetZombiePrefab(), spawnPoint.position, spawnPoint.rotation);
 	}
 	
 	private void SpawnOneBoss() {
         Vector3 playerPos = pc.GetPosition();
-		Transform t2 = GetSpawnPoint(playerPos)[UnityEngine.Random.Range(0, 10)];
-		Instantiate(bossPrefab, t2.position, t2.rotation);
+		Transform spawnPoint = GetSpawnPoint(playerPos)[UnityEngine.Random.Range(0, 10)];
+		Instantiate(bossPrefab, spawnPoint.position, spawnPoint.rotation);
 	}
 
     private int GetNumberOfEnemy() {		
