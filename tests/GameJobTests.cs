@@ -8,7 +8,7 @@ public class GameJobTests
 	public static readonly string Hits6 = Play.Times(6, "press Fire1; wait 0.3"), Hits40 = Play.Times(40, "press Fire1; wait 0.3");
 
 	[Fact]
-	public void Job01_ShopPicksBoostsPaysAndCarriesUses()
+	public void ShopPicksBoostsPaysAndCarriesUses()
 	{
 		Play.Game("currency.gold=5000");
 		Play.Run("click Boost1; click Boost3");
@@ -28,7 +28,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job02_MatchStartsWithHeroWeaponsObjectivesHudAndBoosts()
+	public void MatchStartsWithHeroWeaponsObjectivesHudAndBoosts()
 	{
 		Play.Game("SelectedPlayer=2", "weapon1level=2", "weapon5level=1", "Highscore=70", "currency.gold=1000");
 		string output = Play.Run("click Boost1; seed 2; click Play; wait 8.5");
@@ -47,7 +47,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job03_WaveClearedBringsNextStageHighscoreAndGold()
+	public void WaveClearedBringsNextStageHighscoreAndGold()
 	{
 		Play.Game();
 		string output = Play.Run(Start, Hits40);
@@ -59,7 +59,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job04_EnemiesChaseAndHurtThroughAttackEvents()
+	public void EnemiesChaseAndHurtThroughAttackEvents()
 	{
 		GameLogic gl = Play.Game();
 		Play.Run("seed 3; click Play; wait 7");
@@ -70,7 +70,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job05_HitsBuildStreakAndTwentiethGivesTorture()
+	public void HitsBuildStreakAndTwentiethGivesTorture()
 	{
 		Play.Game();
 		Play.Run(Start, Hits40);
@@ -84,7 +84,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job06_KillingHitScoresTimesMultiplierAndSlices()
+	public void KillingHitScoresTimesMultiplierAndSlices()
 	{
 		Play.Game("TaskLevel=2");
 		Play.Run(Start, Play.Times(3, "press Fire1; wait 0.3"), "press Fire1");
@@ -94,7 +94,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job07_AlliesFollowTheHeroAndFight()
+	public void AlliesFollowTheHeroAndFight()
 	{
 		GameLogic gl = Play.Game("currency.gold=2000", "Player1=1", "Player2=1");
 		Play.Run("seed 3; click Boost4; click Boost5; click Play");
@@ -109,7 +109,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job08_CoinPickupFliesToTheCoinLabel()
+	public void CoinPickupFliesToTheCoinLabel()
 	{
 		Play.Game();
 		Play.Run(Start, Hits6);
@@ -121,7 +121,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job09_LastTaskDoneNotifiesAndSavesTaskLevel()
+	public void LastTaskDoneNotifiesAndSavesTaskLevel()
 	{
 		Play.Game("Level0Task0=1", "Level0Task1=1");
 		Assert.Equal("Done", Play.Label("objectivePendingLabel"));
@@ -134,7 +134,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job10_PauseResumeRestartAndMenu()
+	public void PauseResumeRestartAndMenu()
 	{
 		Play.Game();
 		Play.Run("click Pause; click Play; wait 1");
@@ -159,7 +159,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job11_GameOverShowsStatsNewRecordAndBanksGold()
+	public void GameOverShowsStatsNewRecordAndBanksGold()
 	{
 		Play.Game();
 		Play.Run(Start, Hits6, "wait 5", Play.Times(12, "send Zombie(Clone) ZombieAttack2; send Combo(Clone) ZombieAttack2; send Heavy(Clone) ZombieAttack2; wait 0.5"));
@@ -171,7 +171,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job12_StoppedRecordingAfterGameOverShowsReplay()
+	public void StoppedRecordingAfterGameOverShowsReplay()
 	{
 		Play.Game();
 		Play.Run("seed 3; click Play; wait 7; send Zombie(Clone) ZombieAttack2; wait 0.5; send Zombie(Clone) ZombieAttack2; send Everyplay StopRecording");
@@ -180,7 +180,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job13_IndicatorFollowsBossInsideScreenEdges()
+	public void IndicatorFollowsBossInsideScreenEdges()
 	{
 		Play.Game();
 		Play.Run("seed 3; click Play; wait 0.5; send GameLogic SpawnOneBoss; wait 3");
@@ -200,7 +200,7 @@ public class GameJobTests
 	}
 
 	[Fact]
-	public void Job14_RagdollIsThrownFrozenAndRemoved()
+	public void RagdollIsThrownFrozenAndRemoved()
 	{
 		Play.Game();
 		Play.Run(Start, Play.Times(4, "press Fire1; wait 0.3"));
